@@ -1,0 +1,10 @@
+using ValidationRules;
+
+namespace ValidationRules
+{
+    public interface IBrokenRule
+    {
+        string Name { get; }
+        string ErrorMessage { get; }
+    }
+}
