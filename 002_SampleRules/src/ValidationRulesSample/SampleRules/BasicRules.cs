@@ -109,7 +109,7 @@ namespace SampleRules
                 age--;
             }
 
-            if (!ValidateIntegralNumberIsBetween(instance, age, arguments).Key)
+            if (ValidateIntegralNumberIsBetween(instance, age, arguments).Key)
             {
                 return new KeyValuePair<bool, ValidationRules.IBrokenRule>(true, rule);
             }
