@@ -165,6 +165,12 @@ namespace SampleTest
 
         private void ApplyRules(InvocationInfo info, MethodInfo method)
         {
+            // A rule taken out of the rules file is never applied again, so forget what it had broken
+            foreach (string ruleNameAndProperty in brokenRules.Keys.Where(k => k.StartsWith(method.Name)).ToList())
+            {
+                brokenRules.Remove(ruleNameAndProperty);
+            }
+
             foreach (var pair in RuleManager.ApplyRules(proxy, info))
             {
                 string ruleNameAndProperty = method.Name + pair.Value.Name;
