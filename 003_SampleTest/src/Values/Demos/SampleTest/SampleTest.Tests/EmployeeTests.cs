@@ -83,5 +83,35 @@ namespace SampleTest.Tests
             employee.FirstName = "Bob1";
             Assert.Equal("Only letters are allowed", ((IDataErrorInfo)employee)["FirstName"]);
         }
+
+        [Fact]
+        public void APropertyWhoseNameStartsAnothersKeepsItsBrokenRulesApart()
+        {
+            string rules = File.ReadAllText("Rules.xml");
+            try
+            {
+                const string isAlpha = "<Rule assemblyName=\"SampleRules\" class=\"SampleRules.Validator\" method=\"ValidateIsAlpha\" arguments=\"\" />";
+                File.WriteAllText("Rules.xml", rules.Replace("</Rules>",
+                    "<Class name=\"SampleTest.Tests.Person, SampleTest.Tests\"><Property name=\"Name\">" + isAlpha +
+                    "</Property><Property name=\"NameSuffix\">" + isAlpha + "</Property></Class></Rules>"));
+
+                Person person = ProxyManager.Create<Person>();
+                person.NameSuffix = "Jr1";
+                person.Name = "Bob";
+
+                Assert.Equal("Only letters are allowed", ((IDataErrorInfo)person)["NameSuffix"]);
+                Assert.Equal(string.Empty, ((IDataErrorInfo)person)["Name"]);
+            }
+            finally
+            {
+                File.WriteAllText("Rules.xml", rules);
+            }
+        }
+    }
+
+    public class Person
+    {
+        public virtual string Name { get; set; }
+        public virtual string NameSuffix { get; set; }
     }
 }

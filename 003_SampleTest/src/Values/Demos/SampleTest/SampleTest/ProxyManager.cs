@@ -80,7 +80,7 @@ namespace SampleTest
         {
             get
             {
-                string message = string.Join(Environment.NewLine, brokenRules.Where(b => b.Key.StartsWith("set_" + property))
+                string message = string.Join(Environment.NewLine, brokenRules.Where(b => b.Key == "set_" + property + b.Value.Name)
                                                                              .Select(c => c.Value.ErrorMessage).ToArray());
                 return message;
             }
@@ -166,7 +166,7 @@ namespace SampleTest
         private void ApplyRules(InvocationInfo info, MethodInfo method)
         {
             // A rule taken out of the rules file is never applied again, so forget what it had broken
-            foreach (string ruleNameAndProperty in brokenRules.Keys.Where(k => k.StartsWith(method.Name)).ToList())
+            foreach (string ruleNameAndProperty in brokenRules.Where(b => b.Key == method.Name + b.Value.Name).Select(b => b.Key).ToList())
             {
                 brokenRules.Remove(ruleNameAndProperty);
             }
