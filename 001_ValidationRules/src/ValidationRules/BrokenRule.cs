@@ -1,5 +1,3 @@
-using ValidationRules;
-
 namespace ValidationRules
 {
     public sealed class BrokenRule : IBrokenRule

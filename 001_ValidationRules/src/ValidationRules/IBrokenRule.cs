@@ -1,5 +1,3 @@
-using ValidationRules;
-
 namespace ValidationRules
 {
     public interface IBrokenRule
