@@ -21,7 +21,7 @@ namespace SampleTest
         private class RuleEntry
         {
             private readonly Type targetType;
-            private readonly string methodName;
+            private readonly string propertyName;
 
             // Typically this won't be a parameter of this class,
             // but in this case, we want this class to be as flexible as possible
@@ -33,9 +33,9 @@ namespace SampleTest
                 get { return targetType; }
             }
 
-            public string MethodName
+            public string PropertyName
             {
-                get { return methodName; }
+                get { return propertyName; }
             }
 
             public Func<object, object, KeyValuePair<bool, IBrokenRule>> ValidationMethod
@@ -43,10 +43,10 @@ namespace SampleTest
                 get { return validationMethod; }
             }
 
-            public RuleEntry(Type targetType, string methodName, Func<object, object, KeyValuePair<bool, IBrokenRule>> validationMethod)
+            public RuleEntry(Type targetType, string propertyName, Func<object, object, KeyValuePair<bool, IBrokenRule>> validationMethod)
             {
                 this.targetType = targetType;
-                this.methodName = methodName;
+                this.propertyName = propertyName;
                 this.validationMethod = validationMethod;
             }
         }
@@ -177,7 +177,7 @@ namespace SampleTest
                 // Retrieve any rules specified for the targeted instance
                 var targets = from rule in rules
                               where rule.TargetType.IsInstanceOfType(instance)
-                                    && rule.MethodName == method.Name.Substring(4)
+                                    && rule.PropertyName == method.Name.Substring(4)
                               select rule;
 
                 results = (from rule in targets select rule.ValidationMethod(instance, info.Arguments[0])).ToList();
