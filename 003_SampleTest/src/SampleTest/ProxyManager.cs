@@ -80,9 +80,8 @@ namespace SampleTest
         {
             get
             {
-                string message = string.Join(Environment.NewLine, brokenRules.Where(b => b.Key == "set_" + property + b.Value.Name)
-                                                                             .Select(c => c.Value.ErrorMessage).ToArray());
-                return message;
+                return string.Join(Environment.NewLine, brokenRules.Where(b => b.Key == "set_" + property + b.Value.Name)
+                                                                   .Select(c => c.Value.ErrorMessage).ToArray());
             }
         }
 
@@ -152,14 +151,14 @@ namespace SampleTest
         private void EnforceConstraints()
         {
             // Perform rules on all setter methods
-            IEnumerable<PropertyInfo> methods = from p in target.GetType().GetProperties()
-                                                where p.CanRead && p.CanWrite
-                                                select p;
+            IEnumerable<PropertyInfo> properties = from p in target.GetType().GetProperties()
+                                                   where p.CanRead && p.CanWrite
+                                                   select p;
 
-            foreach (PropertyInfo property in methods)
+            foreach (PropertyInfo property in properties)
             {
                 MethodInfo setMethod = property.GetSetMethod();
-                ApplyRules(new InvocationInfo(proxy, property.GetSetMethod(), null, null, new object[] { property.GetValue(target, null) }), setMethod);
+                ApplyRules(new InvocationInfo(proxy, setMethod, null, null, new object[] { property.GetValue(target, null) }), setMethod);
             }
         }
 
